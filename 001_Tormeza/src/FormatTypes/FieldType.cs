@@ -21,6 +21,10 @@ namespace FormatTypes
 
         Amount,
 
-        Decimal
+        Decimal,
+
+        MonthDay,
+
+        YearMonth
     }
 }
