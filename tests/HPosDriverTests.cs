@@ -136,7 +136,7 @@ public class HPosDriverTests
         {
             HPosDriver driver = Initiated(line, 300);
             Assert.Equal("", driver.Sale("p", "t", "1000"));
-            Assert.Equal(RequestStates.WaitingForAck, driver.RequestState);
+            Assert.Equal(ServiceStates.Active, driver.ServiceState);
             driver.TerminateService();
         }
     }
