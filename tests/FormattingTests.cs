@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Text;
+using Codec;
 using Fields;
 using FormatTypes;
 using Formatting;
@@ -49,6 +50,12 @@ public class FormattingTests
 
         Assert.Throws<ArgumentException>(() => Parse(FieldType.Date, 0, "00x"));
         Assert.Throws<ArgumentException>(() => Parse(FieldType.Padded, 0, "000x"));
+    }
+
+    [Fact]
+    public void HexToBytesReadsHexLetters()
+    {
+        Assert.Equal(new byte[] { 0x1F, 0xAB }, DataCodec.HexToBytes("1FAB"));
     }
 
     [Fact]

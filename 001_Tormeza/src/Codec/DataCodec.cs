@@ -174,7 +174,7 @@ namespace Codec
 
             int even = len % 2 == 1 && bcbs ? 1 : 0;
             for (int i = even; i < len + even; i++)
-                bcds[i / 2] |= (byte)((ss[i - even] - '0') * (i % 2 == 1 ? 1 : 16));
+                bcds[i / 2] |= (byte)((ss[i - even] >= 'A' ? char.ToUpper(ss[i - even]) - 'A' + 10 : ss[i - even] - '0') * (i % 2 == 1 ? 1 : 16));
             return bcds;
         }
         /// <param name="data">Byte dizisi</param>
