@@ -80,10 +80,11 @@ namespace SupremaCom
 
                 // An empty name falls back to Finger.jpg, which is resolved against the process's
                 // current directory.
-                if (PicFileName != "")
-                    bitmap.Save(PicFileName, ImageFormat.Jpeg);
-                else
-                    bitmap.Save("Finger.jpg", ImageFormat.Jpeg);
+                using (bitmap)
+                    if (PicFileName != "")
+                        bitmap.Save(PicFileName, ImageFormat.Jpeg);
+                    else
+                        bitmap.Save("Finger.jpg", ImageFormat.Jpeg);
 
                 // At this point ret still holds the CaptureSingleImage result, which has already
                 // passed the NotSuccess check.
@@ -176,7 +177,8 @@ namespace SupremaCom
                     Bitmap bitmap;
                     int pitch;
                     scanner.GetCaptureImageBuffer(out bitmap, out pitch);
-                    bitmap.Save(PicFileName, ImageFormat.Jpeg);
+                    using (bitmap)
+                        bitmap.Save(PicFileName, ImageFormat.Jpeg);
                 }
 
                 // The modal box blocks until it is dismissed, so the second capture starts only
@@ -361,9 +363,16 @@ namespace SupremaCom
                     RetSerialId = serialList[index];
 
                     int SerializedTemplateLength2;
-                    db.GetDataBySerial(RetSerialId, out RetUserId, out RetFingerIndex,
+                    dbret = db.GetDataBySerial(RetSerialId, out RetUserId, out RetFingerIndex,
                     SerializedTemplate, out SerializedTemplateLength,
                     SerializedTemplate2, out SerializedTemplateLength2, out RetMemo);
+                    if (UFDatabase.NotSuccess(dbret))
+                    {
+                        string Text;
+                        RetSerialId = 0;
+                        UFDatabase.GetErrorString(dbret, out Text);
+                        return Text;
+                    }
 
                     if (PicFileName != "NONE")
                     {
@@ -372,7 +381,8 @@ namespace SupremaCom
                         // No capture has happened since the probe extraction, so the buffer still
                         // holds the image of the finger that matched.
                         scanner.GetCaptureImageBuffer(out bitmap, out pitch);
-                        bitmap.Save(PicFileName, ImageFormat.Jpeg);
+                        using (bitmap)
+                            bitmap.Save(PicFileName, ImageFormat.Jpeg);
                     }
                     return "true";
 

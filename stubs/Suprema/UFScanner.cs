@@ -67,7 +67,7 @@ namespace Suprema
 
         public UFS_STATUS GetCaptureImageBuffer(out Bitmap bitmap, out int pitch)
         {
-            bitmap = captured;
+            bitmap = captured == null ? null : new Bitmap(captured);
             pitch = captured == null ? 0 : captured.Width;
             return captured == null ? UFS_STATUS.NO_IMAGE : UFS_STATUS.OK;
         }
