@@ -21,14 +21,14 @@ namespace Templating
             return ControlChars.ControlCharacters.StartOfText + message + ControlChars.ControlCharacters.EndOfText + ComputeChecksum(message);
         }
 
-        public static string BuildRequest(string PayType, string CardAction, string Total)
+        public static string BuildRequest(string passPhrase, string paymentType, string subTotal)
         {
 
-            string s = Fragments.TemplateFragments.FirstFragment;
-            s = s.Replace(Placeholders.PlaceholderKeys.FirstTagKey, PayType);
-            s = s.Replace(Placeholders.PlaceholderKeys.SecondTagKey, CardAction);
-            s = s.Replace(Placeholders.PlaceholderKeys.ThirdTagKey, CardActions.CardActionCodes.RequestAction);
-            s = s.Replace(Placeholders.PlaceholderKeys.FourthTagKey, Total);
+            string s = Fragments.TemplateFragments.RequestFragment;
+            s = s.Replace(Placeholders.PlaceholderKeys.PassPhraseKey, passPhrase);
+            s = s.Replace(Placeholders.PlaceholderKeys.PaymentTypeKey, paymentType);
+            s = s.Replace(Placeholders.PlaceholderKeys.CardActionKey, CardActions.CardActionCodes.RequestAction);
+            s = s.Replace(Placeholders.PlaceholderKeys.SubTotalKey, subTotal);
 
             return FrameMessage(s);
         }
@@ -36,12 +36,12 @@ namespace Templating
         public static string BuildExtendedRequest(string passPhrase, string paymentType, string refNumber, string subTotal)
         {
 
-            string s = Fragments.TemplateFragments.SecondFragment;
-            s = s.Replace(Placeholders.PlaceholderKeys.FirstTagKey, passPhrase);
-            s = s.Replace(Placeholders.PlaceholderKeys.SecondTagKey, paymentType);
-            s = s.Replace(Placeholders.PlaceholderKeys.ThirdTagKey, CardActions.CardActionCodes.ExtendedRequestAction);
-            s = s.Replace(Placeholders.PlaceholderKeys.FifthTagKey, refNumber);
-            s = s.Replace(Placeholders.PlaceholderKeys.FourthTagKey, subTotal);
+            string s = Fragments.TemplateFragments.ExtendedRequestFragment;
+            s = s.Replace(Placeholders.PlaceholderKeys.PassPhraseKey, passPhrase);
+            s = s.Replace(Placeholders.PlaceholderKeys.PaymentTypeKey, paymentType);
+            s = s.Replace(Placeholders.PlaceholderKeys.CardActionKey, CardActions.CardActionCodes.ExtendedRequestAction);
+            s = s.Replace(Placeholders.PlaceholderKeys.RefNumberKey, refNumber);
+            s = s.Replace(Placeholders.PlaceholderKeys.SubTotalKey, subTotal);
 
             return FrameMessage(s);
         }
@@ -49,10 +49,10 @@ namespace Templating
         public static string BuildShortRequest(string passPhrase, string paymentType)
         {
 
-            string s = Fragments.TemplateFragments.ThirdFragment;
-            s = s.Replace(Placeholders.PlaceholderKeys.FirstTagKey, passPhrase);
-            s = s.Replace(Placeholders.PlaceholderKeys.SecondTagKey, paymentType);
-            s = s.Replace(Placeholders.PlaceholderKeys.ThirdTagKey, CardActions.CardActionCodes.ShortRequestAction);
+            string s = Fragments.TemplateFragments.ShortRequestFragment;
+            s = s.Replace(Placeholders.PlaceholderKeys.PassPhraseKey, passPhrase);
+            s = s.Replace(Placeholders.PlaceholderKeys.PaymentTypeKey, paymentType);
+            s = s.Replace(Placeholders.PlaceholderKeys.CardActionKey, CardActions.CardActionCodes.ShortRequestAction);
 
             return FrameMessage(s);
         }
@@ -60,12 +60,12 @@ namespace Templating
         public static string BuildPaymentMessage(string passPhrase, string paymentType, string billId, string paymentId)
         {
 
-            string s = Fragments.TemplateFragments.FourthFragment;
-            s = s.Replace(Placeholders.PlaceholderKeys.FirstTagKey, passPhrase);
-            s = s.Replace(Placeholders.PlaceholderKeys.SecondTagKey, paymentType);
-            s = s.Replace(Placeholders.PlaceholderKeys.ThirdTagKey, CardActions.CardActionCodes.PaymentAction);
-            s = s.Replace(Placeholders.PlaceholderKeys.EighthTagKey, billId);
-            s = s.Replace(Placeholders.PlaceholderKeys.NinthTagKey, paymentId);
+            string s = Fragments.TemplateFragments.PaymentFragment;
+            s = s.Replace(Placeholders.PlaceholderKeys.PassPhraseKey, passPhrase);
+            s = s.Replace(Placeholders.PlaceholderKeys.PaymentTypeKey, paymentType);
+            s = s.Replace(Placeholders.PlaceholderKeys.CardActionKey, CardActions.CardActionCodes.PaymentAction);
+            s = s.Replace(Placeholders.PlaceholderKeys.BillIdKey, billId);
+            s = s.Replace(Placeholders.PlaceholderKeys.PaymentIdKey, paymentId);
 
             return FrameMessage(s);
         }
@@ -73,12 +73,12 @@ namespace Templating
         public static string BuildTileRequest(string passPhrase, string paymentType, string subTotal, string tileId)
         {
 
-            string s = Fragments.TemplateFragments.FifthFragment;
-            s = s.Replace(Placeholders.PlaceholderKeys.FirstTagKey, passPhrase);
-            s = s.Replace(Placeholders.PlaceholderKeys.SecondTagKey, paymentType);
-            s = s.Replace(Placeholders.PlaceholderKeys.ThirdTagKey, CardActions.CardActionCodes.TileRequestAction);
-            s = s.Replace(Placeholders.PlaceholderKeys.FourthTagKey, subTotal);
-            s = s.Replace(Placeholders.PlaceholderKeys.SixthTagKey, tileId);
+            string s = Fragments.TemplateFragments.TileRequestFragment;
+            s = s.Replace(Placeholders.PlaceholderKeys.PassPhraseKey, passPhrase);
+            s = s.Replace(Placeholders.PlaceholderKeys.PaymentTypeKey, paymentType);
+            s = s.Replace(Placeholders.PlaceholderKeys.CardActionKey, CardActions.CardActionCodes.TileRequestAction);
+            s = s.Replace(Placeholders.PlaceholderKeys.SubTotalKey, subTotal);
+            s = s.Replace(Placeholders.PlaceholderKeys.TileIdKey, tileId);
 
             return FrameMessage(s);
         }
@@ -86,12 +86,12 @@ namespace Templating
         public static string BuildVoidMessage(string passPhrase, string paymentType, string tileId, string reportId)
         {
 
-            string s = Fragments.TemplateFragments.SixthFragment;
-            s = s.Replace(Placeholders.PlaceholderKeys.FirstTagKey, passPhrase);
-            s = s.Replace(Placeholders.PlaceholderKeys.SecondTagKey, paymentType);
-            s = s.Replace(Placeholders.PlaceholderKeys.ThirdTagKey, CardActions.CardActionCodes.VoidAction);
-            s = s.Replace(Placeholders.PlaceholderKeys.SixthTagKey, tileId);
-            s = s.Replace(Placeholders.PlaceholderKeys.SeventhTagKey, reportId);
+            string s = Fragments.TemplateFragments.VoidFragment;
+            s = s.Replace(Placeholders.PlaceholderKeys.PassPhraseKey, passPhrase);
+            s = s.Replace(Placeholders.PlaceholderKeys.PaymentTypeKey, paymentType);
+            s = s.Replace(Placeholders.PlaceholderKeys.CardActionKey, CardActions.CardActionCodes.VoidAction);
+            s = s.Replace(Placeholders.PlaceholderKeys.TileIdKey, tileId);
+            s = s.Replace(Placeholders.PlaceholderKeys.ReportIdKey, reportId);
 
             return FrameMessage(s);
         }
@@ -99,10 +99,10 @@ namespace Templating
         public static string BuildBalanceMessage(string passPhrase, string paymentType)
         {
 
-            string s = Fragments.TemplateFragments.SeventhFragment;
-            s = s.Replace(Placeholders.PlaceholderKeys.FirstTagKey, passPhrase);
-            s = s.Replace(Placeholders.PlaceholderKeys.SecondTagKey, paymentType);
-            s = s.Replace(Placeholders.PlaceholderKeys.ThirdTagKey, CardActions.CardActionCodes.BalanceAction);
+            string s = Fragments.TemplateFragments.BalanceFragment;
+            s = s.Replace(Placeholders.PlaceholderKeys.PassPhraseKey, passPhrase);
+            s = s.Replace(Placeholders.PlaceholderKeys.PaymentTypeKey, paymentType);
+            s = s.Replace(Placeholders.PlaceholderKeys.CardActionKey, CardActions.CardActionCodes.BalanceAction);
 
             return FrameMessage(s);
 
@@ -110,10 +110,10 @@ namespace Templating
         public static string BuildStatusMessage(string passPhrase, string paymentType)
         {
 
-            string s = Fragments.TemplateFragments.EighthFragment;
-            s = s.Replace(Placeholders.PlaceholderKeys.FirstTagKey, passPhrase);
-            s = s.Replace(Placeholders.PlaceholderKeys.SecondTagKey, paymentType);
-            s = s.Replace(Placeholders.PlaceholderKeys.ThirdTagKey, CardActions.CardActionCodes.StatusAction);
+            string s = Fragments.TemplateFragments.StatusFragment;
+            s = s.Replace(Placeholders.PlaceholderKeys.PassPhraseKey, passPhrase);
+            s = s.Replace(Placeholders.PlaceholderKeys.PaymentTypeKey, paymentType);
+            s = s.Replace(Placeholders.PlaceholderKeys.CardActionKey, CardActions.CardActionCodes.StatusAction);
 
             return FrameMessage(s);
         }
@@ -121,10 +121,10 @@ namespace Templating
         public static string BuildResultMessage(string passPhrase, string paymentType)
         {
 
-            string s = Fragments.TemplateFragments.NinthFragment;
-            s = s.Replace(Placeholders.PlaceholderKeys.FirstTagKey, passPhrase);
-            s = s.Replace(Placeholders.PlaceholderKeys.SecondTagKey, paymentType);
-            s = s.Replace(Placeholders.PlaceholderKeys.ThirdTagKey, CardActions.CardActionCodes.ResultAction);
+            string s = Fragments.TemplateFragments.ResultFragment;
+            s = s.Replace(Placeholders.PlaceholderKeys.PassPhraseKey, passPhrase);
+            s = s.Replace(Placeholders.PlaceholderKeys.PaymentTypeKey, paymentType);
+            s = s.Replace(Placeholders.PlaceholderKeys.CardActionKey, CardActions.CardActionCodes.ResultAction);
 
             return FrameMessage(s);
         }
@@ -132,10 +132,10 @@ namespace Templating
         public static string BuildInquiryMessage(string passPhrase, string paymentType)
         {
 
-            string s = Fragments.TemplateFragments.TenthFragment;
-            s = s.Replace(Placeholders.PlaceholderKeys.FirstTagKey, passPhrase);
-            s = s.Replace(Placeholders.PlaceholderKeys.SecondTagKey, paymentType);
-            s = s.Replace(Placeholders.PlaceholderKeys.ThirdTagKey, CardActions.CardActionCodes.InquiryAction);
+            string s = Fragments.TemplateFragments.InquiryFragment;
+            s = s.Replace(Placeholders.PlaceholderKeys.PassPhraseKey, passPhrase);
+            s = s.Replace(Placeholders.PlaceholderKeys.PaymentTypeKey, paymentType);
+            s = s.Replace(Placeholders.PlaceholderKeys.CardActionKey, CardActions.CardActionCodes.InquiryAction);
 
             return FrameMessage(s);
         }
