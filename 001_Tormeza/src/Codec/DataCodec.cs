@@ -11,8 +11,7 @@ namespace Codec
     {
         public static bool IsControlChar(char ch)
         {
-            int a = (int)ch;
-            if ((a >= 0x0 && a <= 0x1F) || (a >= 0x7F && a <= 0x9F))
+            if ((ch >= 0x0 && ch <= 0x1F) || (ch >= 0x7F && ch <= 0x9F))
                 return true;
 
                 ///1	SOH — IE	Start of Heading
@@ -150,31 +149,31 @@ namespace Codec
         /// String bcd imi haline getirir.
         /// </summary>
         ///<param name="text">String.</param>
-        ///<param name="bcbs">Left take false değer.</param>
+        ///<param name="rightAligned">Left take false değer.</param>
         /// <returns>BCD byte dizisi dondurur.</returns>
-        public static byte[] ToBcd(string text, bool bcbs)
+        public static byte[] ToBcd(string text, bool rightAligned)
         {
-            return PackBcd(text, bcbs, false);
+            return PackBcd(text, rightAligned, false);
         }
        
 
        
-        public static byte[] PackBcd(string ss, bool bcbs, bool oddTrim)
+        public static byte[] PackBcd(string ss, bool rightAligned, bool oddTrim)
         {
             int len = ss.Length;
             byte[] bcds = new byte[(len + 1) / 2];
 
             if (oddTrim && len % 2 == 1)
             {
-                if (bcbs)
+                if (rightAligned)
                     bcds[0] = 0xF0;
                 else
                     bcds[bcds.Length - 1] = 0x0F;
             }
 
-            int even = len % 2 == 1 && bcbs ? 1 : 0;
-            for (int i = even; i < len + even; i++)
-                bcds[i / 2] |= (byte)((ss[i - even] >= 'A' ? char.ToUpper(ss[i - even]) - 'A' + 10 : ss[i - even] - '0') * (i % 2 == 1 ? 1 : 16));
+            int padding = len % 2 == 1 && rightAligned ? 1 : 0;
+            for (int i = padding; i < len + padding; i++)
+                bcds[i / 2] |= (byte)((ss[i - padding] >= 'A' ? char.ToUpper(ss[i - padding]) - 'A' + 10 : ss[i - padding] - '0') * (i % 2 == 1 ? 1 : 16));
             return bcds;
         }
         /// <param name="data">Byte dizisi</param>
@@ -192,34 +191,34 @@ namespace Codec
             return FormatBcdDigits(text, start, length, true);
         }
 
-        public static string UnpackBcdDigits(byte[] data, int start, int length, bool odr)
+        public static string UnpackBcdDigits(byte[] data, int start, int length, bool rightAligned)
         {
             String n = "";
-            int even = length % 2 == 1 && odr ? 1 : 0;
-            for (int i = even; i < length + even; i++)
+            int padding = length % 2 == 1 && rightAligned ? 1 : 0;
+            for (int i = padding; i < length + padding; i++)
             {
-                Int32 shb = i % 2 == 1 ? 0 : 4;
-                Int32 r = data[start + i / 2] >> shb & 0xF;
+                Int32 shift = i % 2 == 1 ? 0 : 4;
+                Int32 r = data[start + i / 2] >> shift & 0xF;
                 if (r == 0xD) n += '=';
                 else if (r >= 0 && r <= 9) n += r;
                 else n += (char)(0x41 + r - 0xA);
             }
-            return n.ToString().TrimEnd('F');
+            return n.TrimEnd('F');
         }
 
-        public static string FormatBcdDigits(string text, int start, int length, bool odr)
+        public static string FormatBcdDigits(string text, int start, int length, bool rightAligned)
         {
             String n = "";
-            int even = length % 2 == 1 && odr ? 1 : 0;
-            for (int i = even; i < length + even; i++)
+            int padding = length % 2 == 1 && rightAligned ? 1 : 0;
+            for (int i = padding; i < length + padding; i++)
             {
-                Int32 shb = i % 2 == 1 ? 0 : 4;
-                Int32 r = text[start + i / 2] >> shb & 0xF;
+                Int32 shift = i % 2 == 1 ? 0 : 4;
+                Int32 r = text[start + i / 2] >> shift & 0xF;
                 if (r == 0xD) n += '=';
                 else if (r >= 0 && r <= 9) n += r;
                 else n += (char)(0x41 + r - 0xA);
             }
-            return n.ToString().TrimEnd('F');
+            return n.TrimEnd('F');
         }
     }
 
