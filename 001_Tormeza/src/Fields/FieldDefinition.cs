@@ -28,19 +28,15 @@ namespace Fields
             fieldName = name;
         }
 
-        [System.Runtime.CompilerServices.SpecialName]
         public int Length()
         {
             return fieldLength;
         }
 
-        [System.Runtime.CompilerServices.SpecialName]
         public FormatTypes.FieldType Kind()
         {
             return fieldType;
         }
-
-        [System.Runtime.CompilerServices.SpecialName]
 
         public string Name()
         {
@@ -59,14 +55,14 @@ namespace Fields
                 fieldLength = (data[offset] - '0') * 10 + (data[offset + 1] - '0');
                 if (fieldLength < 1 || fieldLength > 99)
                     throw new System.ArgumentException(TextHelper.DecodeUnicodeBase64("TABMAFYAQQBSACAAZgBpAGUAbABkACAAdwBpAHQAaAAgAGkAbgB2AGEAbABpAGQAIABsAGUAbgBnAHQAaAA="));
-                return new Formatting.FormatField(fieldType, encoding.GetString(data, offset + 2, fieldLength)); ;
+                return new Formatting.FormatField(fieldType, encoding.GetString(data, offset + 2, fieldLength));
             }
             else if (fieldType == FormatTypes.FieldType.Padded)
             {
                 fieldLength = (data[offset] - '0') * 100 + (data[offset + 1] - '0') * 10 + (data[offset + 2] - '0');
                 if (fieldLength < 1 || fieldLength > 999)
                     throw new System.ArgumentException(TextHelper.DecodeUnicodeBase64(""));
-                return new Formatting.FormatField(fieldType, encoding.GetString(data, offset + 3, fieldLength)); ;
+                return new Formatting.FormatField(fieldType, encoding.GetString(data, offset + 3, fieldLength));
             }
             else if (fieldType == FormatTypes.FieldType.Decimal)
             {

@@ -160,19 +160,19 @@ namespace Formatting
                 length = text.Length;
                 if (length >= 100)
                 {
-                    stream.WriteByte(((byte)((((int)(length / 100)) + 48))));
+                    stream.WriteByte((byte)(length / 100 + 48));
                 } else if (fieldType == FieldType.Padded)
                 {
                     stream.WriteByte(((byte)48));
                 }
                 if (length >= 10)
                 {
-                    stream.WriteByte(((byte)(((int)((length % 100) / 10)) + 48)));
+                    stream.WriteByte((byte)(length % 100 / 10 + 48));
                 } else
                 {
                     stream.WriteByte(((byte)48));
                 }
-                stream.WriteByte(((byte)(((int)(length % 10)) + 48)));
+                stream.WriteByte((byte)(length % 10 + 48));
             }
             byte[] writeArray = Encoding.ASCII.GetBytes(text);
             stream.Write(writeArray, 0, writeArray.Length);
