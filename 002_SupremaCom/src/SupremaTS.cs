@@ -39,8 +39,7 @@ namespace SupremaCom
                 if (UFScanner.NotSuccess(ret))
                     return 0;
 
-                int n = scannerManager.Scanners.Count;
-                return n;
+                return scannerManager.Scanners.Count;
             }
             finally
             {
@@ -88,7 +87,7 @@ namespace SupremaCom
 
                 // At this point ret still holds the CaptureSingleImage result, which has already
                 // passed the NotSuccess check.
-                if (ret == 0)
+                if (ret == UFS_STATUS.OK)
                     return "true";
                 else
                     return "false";
@@ -156,7 +155,7 @@ namespace SupremaCom
                 }
                     
                 UFScanner scanner = null;
-                int width, height;
+                int probeTemplate2Length, height;
                 scanner = scannerManager.Scanners[0];
 
                 ret = scanner.ClearCaptureImageBuffer();
@@ -191,9 +190,7 @@ namespace SupremaCom
                 ret = scanner.CaptureSingleImage();
 
                 
-                // The out parameter named width actually receives the second template's length,
-                // which is later passed to AddData or UpdateDataByUserInfo beside probeTemplate2.
-                ret = scanner.ExtractEx(MAX_TEMPLATE_SIZE, probeTemplate2, out width, out height);
+                ret = scanner.ExtractEx(MAX_TEMPLATE_SIZE, probeTemplate2, out probeTemplate2Length, out height);
                 int sc = 0;
                 // The second capture is retried because the user is prompted again each time,
                 // while a failed first capture ends the call at once.
@@ -204,7 +201,7 @@ namespace SupremaCom
                     ret = scanner.ClearCaptureImageBuffer();
                     ret = scanner.CaptureSingleImage();
 
-                    ret = scanner.ExtractEx(MAX_TEMPLATE_SIZE, probeTemplate2, out width, out height);
+                    ret = scanner.ExtractEx(MAX_TEMPLATE_SIZE, probeTemplate2, out probeTemplate2Length, out height);
                     // The first attempt plus up to three retries makes at most four extractions;
                     // the error is returned only when the third retry still fails.
                     if (sc >= 3 && UFScanner.NotSuccess(ret))
@@ -215,9 +212,9 @@ namespace SupremaCom
 
                 //-------------- Insert or Update
                 if (IsInsert)
-                    dbret = db.AddData(UserID, FingerIndex, probeTemplate, probeTemplateLength, probeTemplate2, width, Memo);
+                    dbret = db.AddData(UserID, FingerIndex, probeTemplate, probeTemplateLength, probeTemplate2, probeTemplate2Length, Memo);
                 else
-                    dbret = db.UpdateDataByUserInfo(UserID, FingerIndex, probeTemplate, probeTemplateLength, probeTemplate2, width, Memo);
+                    dbret = db.UpdateDataByUserInfo(UserID, FingerIndex, probeTemplate, probeTemplateLength, probeTemplate2, probeTemplate2Length, Memo);
 
                 
 
@@ -321,7 +318,7 @@ namespace SupremaCom
                 scanner = scannerManager.Scanners[0];
 
 
-                int imageWidth, imageHeight;
+                int imageHeight;
                 ret = scanner.ClearCaptureImageBuffer();
                 ret = scanner.CaptureSingleImage();
                 ret = scanner.ExtractEx(MAX_TEMPLATE_SIZE, probeTemplate, out probeTemplateLength, out imageHeight);
